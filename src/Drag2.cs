@@ -33,12 +33,18 @@ public class Drag2 : MonoBehaviour {
 	private Vector3 offset1,offset2;
 	public static bool ishit1=true;
 	public static bool onbase =false;
+	private bool loaded;
 
 	GameObject pause;
 
 	void OnCollisionEnter (Collision col1)
 	{
 		print (" "+col1.gameObject.name);
+		// A piece of cargo that lands on the truck counts once.
+		if (col1.gameObject.name == "truck" && !loaded) {
+			loaded = true;
+			selectlevel.goodscount++;
+		}
 		// Once truckblast is set, any collision on this object triggers the blast.
 		if (col1.gameObject.name == "platform" || col1.gameObject.name == "ground" || col1.gameObject.name == "road" || col1.gameObject.name == "DummyfootPathCollider" ||col1.gameObject.name == "speedbraker" || truckblast ) {	
 			blastEffect.gameObject.SetActive(true);
@@ -69,6 +75,7 @@ public class Drag2 : MonoBehaviour {
 	{
 		// Statics outlive scene loads, so they are reset for each new attempt.
 		truckblast = false;
+		selectlevel.goodscount = 0;
 		blastEffect.gameObject.SetActive(false);
 		onbase = false;
 		myRigidbody = rigidbody;

@@ -109,6 +109,9 @@ public class JControlledCar : JCar
 		DirectionText.SetActive (false);
 		DirectionText1 = GameObject.Find ("DirectionText1");
 		DirectionText1.SetActive (false);
+		blastsound = GameObject.Find ("blastsound");
+		blastsound.SetActive (false);
+		standbyobj = GameObject.Find ("standbyobj");
 		
 		
 		

@@ -53,7 +53,7 @@ public class gameWin : MonoBehaviour
 	float minscreen;
 	bool draw2Stars;
 	bool draw3Stars;
-	bool draw1Stars=true;
+	bool draw1Stars;
 	
 	float _totalSecs;
 	
@@ -109,6 +109,7 @@ public class gameWin : MonoBehaviour
 	void Start ()
 	{
 		levelcomplete = true;
+		PlayGameServices.authenticationSucceededEvent += authenticationSucceededEvent;
 		print(JControlledCar.currentlevel+"====curr");
 		nextlevel = JControlledCar.currentlevel;
 		unlocklevel = nextlevel;
@@ -301,7 +302,7 @@ public class gameWin : MonoBehaviour
 	
 	void OnDisable()
 	{
-	   
+		PlayGameServices.authenticationSucceededEvent -= authenticationSucceededEvent;
 	}
 	bool scoreDelay;
 	bool dispscore;
@@ -329,8 +330,7 @@ public class gameWin : MonoBehaviour
 	 }
 	/// <summary>
 	/// Sorts the absolute finish time into bands: under 30s is gold, 30s to 120s is silver and over
-	/// 120s is bronze. A time of exactly 30 or exactly 120 matches no band. In that case the scores
-	/// stay 0 and medalname is left unset.
+	/// 120s is bronze.
 	/// </summary>
 	void showRating()
 	{
@@ -339,7 +339,7 @@ public class gameWin : MonoBehaviour
 
 		print("time"+_totalSecs);
 		
-		if (_totalSecs >30 && _totalSecs < 120)
+		if (_totalSecs >=30 && _totalSecs <= 120)
 		{
 			draw2Stars = true;
 			levelscore = 200;

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class WebViewTest : MonoBehaviour {
+	public static bool ismoreGamesShowing;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class crashsound : MonoBehaviour {
+	
+	public void crash () {
+		GetComponent<AudioSource>().Play();
+	}
+}
