@@ -15,7 +15,7 @@ namespace UnityEngine {
 	}
 
 	public class Collider : Component {
-		public bool isTrigger, enabled = true;
+		public bool isTrigger;
 		public Rigidbody attachedRigidbody {
 			get { for (Transform t = transform; t; t = t.parent) if (t.rigidbody) return t.rigidbody; return null; }
 		}
@@ -71,13 +71,12 @@ namespace UnityEngine {
 	}
 
 	public class AudioSource : Behaviour {
-		public AudioClip clip, lastPlayed;
+		public AudioClip clip;
 		public bool playOnAwake;
 		float end = -1;
 		public bool isPlaying { get { return Time.time < end; } }
 		public void Play () { PlayOneShot(clip); }
 		public void PlayOneShot (AudioClip sound) {
-			lastPlayed = sound;
 			end = Time.time + (sound ? sound.length : 0);
 			Engine.Print("[audio] " + name + " plays " + (sound ? sound.name : "nothing") + (AudioListener.volume == 0 ? " (muted)" : ""));
 		}
@@ -107,13 +106,11 @@ namespace UnityEngine {
 		public static bool GetKeyDown (string name) { return keys.Contains(name); }
 		public static float GetAxis (string name) { float v; return axes.TryGetValue(name, out v) ? v : 0; }
 		public static Touch[] touches { get { return touchMap.Values.ToArray(); } }
-		public static int touchCount { get { return touchMap.Count; } }
 	}
 
 	public static class Time {
-		public static float timeScale = 1, deltaTime, fixedDeltaTime = 0.02f;
+		public static float timeScale = 1, deltaTime;
 		public static float time { get { return (float)Engine.time; } }
-		public static int frameCount { get { return Engine.frame; } }
 	}
 
 	public static class Screen { public static int width = 1280, height = 720; }
@@ -129,8 +126,6 @@ namespace UnityEngine {
 		public static string GetString (string key, string defaultValue = "") { object v; return Engine.Prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetInt (string key, int value) { Engine.Prefs[key] = value; }
 		public static void SetString (string key, string value) { Engine.Prefs[key] = value; }
-		public static bool HasKey (string key) { return Engine.Prefs.ContainsKey(key); }
-		public static void Save () { }
 	}
 
 	public static class Resources {

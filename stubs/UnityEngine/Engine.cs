@@ -18,7 +18,7 @@ namespace UnityEngine {
 		internal static bool assetMode, loading;
 		internal static string pendingLevel;
 		internal static double time;
-		internal static int frame;
+		static int frame;
 		static List<Routine> routines = new List<Routine>();
 		static List<Action> later = new List<Action>();
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();

@@ -27,7 +27,6 @@ public struct Vector3 {
 	public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 	public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 	public static Vector3 Cross (Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
-	public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 	public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDelta) {
 		Vector3 d = target - current; float m = d.magnitude;
 		return m <= maxDelta || m == 0 ? target : current + d / m * maxDelta;
@@ -105,8 +104,6 @@ public static class Mathf {
 	public static float Repeat (float t, float length) { float r = t - System.MathF.Floor(t / length) * length; return r < length ? r : 0; }
 	public static float Round (float f) { return System.MathF.Round(f); }
 	public static int CeilToInt (float f) { return (int)System.MathF.Ceiling(f); }
-	public static int FloorToInt (float f) { return (int)System.MathF.Floor(f); }
-	public static int RoundToInt (float f) { return (int)System.MathF.Round(f); }
 	public static float Abs (float f) { return System.MathF.Abs(f); }
 	public static float Min (float a, float b) { return a < b ? a : b; }
 	public static float Max (float a, float b) { return a > b ? a : b; }
@@ -115,18 +112,14 @@ public static class Mathf {
 	public static float Tan (float f) { return System.MathF.Tan(f); }
 	public static float Atan2 (float y, float x) { return System.MathF.Atan2(y, x); }
 	public static float Sqrt (float f) { return System.MathF.Sqrt(f); }
-	public static float Sign (float f) { return f >= 0 ? 1 : -1; }
 }
 
 public struct Rect {
 	public float x, y, width, height;
 	public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-	public float xMin { get { return x; } }
-	public float yMin { get { return y; } }
 	public float xMax { get { return x + width; } }
 	public float yMax { get { return y + height; } }
 	public bool Contains (Vector2 p) { return p.x >= x && p.x < xMax && p.y >= y && p.y < yMax; }
-	public bool Contains (Vector3 p) { return Contains(new Vector2(p.x, p.y)); }
 	public override string ToString () { return "(x:" + Mathf.S(x, "F0") + ", y:" + Mathf.S(y, "F0") + ", width:" + Mathf.S(width, "F0") + ", height:" + Mathf.S(height, "F0") + ")"; }
 }
 
@@ -141,9 +134,7 @@ public struct Color {
 	public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 	public Color (float r, float g, float b) : this(r, g, b, 1) {}
 	public static Color white { get { return new Color(1, 1, 1); } }
-	public static Color black { get { return new Color(0, 0, 0); } }
 	public static Color cyan { get { return new Color(0, 1, 1); } }
-	public static Color clear { get { return new Color(0, 0, 0, 0); } }
 	public override string ToString () { return "RGBA(" + Mathf.S(r, "F3") + ", " + Mathf.S(g, "F3") + ", " + Mathf.S(b, "F3") + ", " + Mathf.S(a, "F3") + ")"; }
 }
 

@@ -127,8 +127,6 @@ namespace UnityEngine {
 				rotation = r;
 			}
 		}
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild (int index) { return children[index]; }
 		public Vector3 localPosition { get { return local; } set { local = value; } }
 		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 position {
