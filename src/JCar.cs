@@ -20,8 +20,6 @@ public class JCar : MonoBehaviour {
 	
 	private int gear = 1;
 	private float distance;
-	private Vector3 lastPos;
-	private bool hasLastPos;
 	
 	public int CurrentGear { get { return gear; } private set { gear = value; } }
 	public float MotorRPM { get; private set; }
@@ -40,10 +38,7 @@ public class JCar : MonoBehaviour {
 	public void HandleMotor (float steer, float accel) {
 		if (record) record.Record(this, steer, accel);
 		
-		Vector3 pos = transform.position;
-		if (hasLastPos) distance += (pos - lastPos).magnitude;
-		lastPos = pos;
-		hasLastPos = true;
+		distance += rigidbody.velocity.magnitude * Time.deltaTime;
 		
 		float ratio = gearRatios[CurrentGear];
 		float rpm = 0;
