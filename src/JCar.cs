@@ -18,14 +18,11 @@ public class JCar : MonoBehaviour {
 	public float maxSteer = 45;
 	public JRecordRoute record;
 	
-	private int gear = 1;
-	private float distance;
-	
-	public int CurrentGear { get { return gear; } private set { gear = value; } }
+	public int CurrentGear { get; private set; } = 1;
 	public float MotorRPM { get; private set; }
 	public bool MotorRunning { get { return rigidbody && !rigidbody.isKinematic; } }
 	public float CurrentSpeed { get { return rigidbody.velocity.magnitude * 3.6f; } }
-	public float TotalDistance { get { return distance; } }
+	public float TotalDistance { get; private set; }
 	
 	public void ShiftUp () {
 		if (CurrentGear < gearRatios.Length - 1) CurrentGear++;
@@ -38,7 +35,7 @@ public class JCar : MonoBehaviour {
 	public void HandleMotor (float steer, float accel) {
 		if (record) record.Record(this, steer, accel);
 		
-		distance += rigidbody.velocity.magnitude * Time.deltaTime;
+		TotalDistance += rigidbody.velocity.magnitude * Time.deltaTime;
 		
 		float ratio = gearRatios[CurrentGear];
 		float rpm = 0;
