@@ -418,6 +418,7 @@ public class gameWin : MonoBehaviour
 		}
 		if (mgames.GetScreenRect().Contains(position))
 		{
+			gameConfigs.moreGames();
 		}
 		if (lboard.GetScreenRect().Contains(position))
 		{

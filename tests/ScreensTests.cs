@@ -82,6 +82,8 @@ public class ScreensTests : Play {
 		Assert.True(Printed("[play games] show achievements"));
 		Tap(450, 100);
 		Assert.True(Printed("[url] YOUR_FACEBOOK_PAGE_URL"));
+		Tap(1060, 148);
+		Assert.True(Printed("[url] YOUR_MORE_GAMES_URL"));
 		Tap(1070, 270);
 		Assert.Equal("menu", Application.loadedLevelName);
 	}
