@@ -38,12 +38,7 @@ public static class Commands {
 				foreach (FieldInfo f in Class(rest).GetFields(Stat)) P(f.Name + " = " + S(f.GetValue(null)));
 				break;
 			case "gui": foreach (string s in Engine.Gui) P(s); break;
-			case "prefs":
-				if (a.Length > 2) {
-					int i;
-					if (int.TryParse(a[2], out i)) PlayerPrefs.SetInt(a[1], i); else PlayerPrefs.SetString(a[1], Join(a, 2));
-				} else foreach (var kv in Engine.Prefs) P(kv.Key + " = " + S(kv.Value));
-				break;
+			case "prefs": foreach (var kv in Engine.Prefs) P(kv.Key + " = " + S(kv.Value)); break;
 			case "time": P("time=" + S(Time.time) + " timeScale=" + S(Time.timeScale)); break;
 			case "set": Set(a[1], Join(a, 2)); break;
 			default: P("error: unknown command " + a[0]); break;

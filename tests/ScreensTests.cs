@@ -102,7 +102,8 @@ public class ScreensTests : Play {
 
 	[Fact]
 	public void TheUnlockedCountNeverFallsAndNoAdsKeepsTheAdAway () {
-		Run("prefs LevelsUnlocked 9", "prefs NoAds true");
+		PlayerPrefs.SetInt(gameEnum.LevelsUnlocked, 9);
+		PlayerPrefs.SetString(gameEnum.NoAds, "true");
 		Completed(3, 45);
 		Assert.Equal(9, PlayerPrefs.GetInt(gameEnum.LevelsUnlocked));
 		Assert.False(Printed("[ad]"));
