@@ -115,6 +115,8 @@ public class Drag2 : MonoBehaviour {
 	
 	void OnMouseUp () // on last update, moving stops
 	{
+		// A press refused after the start saved nothing to restore.
+		if (JControlledCar.disableLoadDrag) return;
 		
 		dragStops = true;
 		canMove = false;

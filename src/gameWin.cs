@@ -314,7 +314,7 @@ public class gameWin : MonoBehaviour
 		checklogin();
 		
 		
-		if (Input.GetMouseButton(0) && !WebViewTest.ismoreGamesShowing)
+		if (Input.GetMouseButtonDown(0) && !WebViewTest.ismoreGamesShowing)
         {
              MovementControl(Input.mousePosition);  
         }

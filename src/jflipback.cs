@@ -13,6 +13,7 @@ public class JFlipBack : MonoBehaviour {
 		// it by up to 5 degrees.
 		if (Input.GetKeyDown("r")) {
 			rigidbody.velocity = new Vector3(0, 0, 0);
+			rigidbody.angularVelocity = new Vector3(0, 0, 0);
 			Vector3 tAngle = transform.localRotation.eulerAngles;
 			tAngle.x = 0;
 			tAngle.y = Mathf.Repeat(tAngle.y + Input.GetAxis("Horizontal") * 5, 360);

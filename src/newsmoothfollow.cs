@@ -434,13 +434,12 @@ public class newsmoothfollow : MonoBehaviour {
 				// which is shown as "01:00".
 				totalTime = (int)Mathf.Round(initTime - t);
 				// At zero the Timeup object is shown and crashpage fails the level after 2 s. This
-				// runs on every GUI pass while at zero, so it may start many coroutines.
+				// runs on every GUI pass while at zero, so crashpage is started only once.
 				if(totalTime <= 0) {
 					totalTime = 0;
 					Timeup.SetActive (true);
+					if(!timeupbool) StartCoroutine(crashpage(2));
 					timeupbool = true;
-					
-					StartCoroutine(crashpage(2));
 				}
 				restSeconds = countDownSeconds - t;
 				roundedRestSeconds = Mathf.CeilToInt(restSeconds);

@@ -91,9 +91,9 @@ public class pausescreen : MonoBehaviour {
 	
 	void Update () {
 		
-		// GetMouseButton is true on every frame the button is held, so a held touch triggers the
-		// hit button on every frame.
-		if(Input.GetMouseButton(0) && !WebViewTest.ismoreGamesShowing) {
+		// GetMouseButtonDown is true only on the frame the press begins, so a held touch triggers the
+		// hit button once.
+		if(Input.GetMouseButtonDown(0) && !WebViewTest.ismoreGamesShowing) {
 			MovementControl(Input.mousePosition);
 			
 		}

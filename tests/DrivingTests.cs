@@ -155,10 +155,12 @@ public class DrivingTests : Play {
 		t.rotation = Quaternion.Euler(80, 45, 30);
 		t.position = new Vector3(3, 1, 4);
 		Truck.rigidbody.velocity = new Vector3(1, 2, 3);
+		Truck.rigidbody.angularVelocity = new Vector3(4, 5, 6);
 		Run("key r", "frames 1");
 		Near(Quaternion.Euler(0, 45, 0) * Vector3.forward, t.forward);
 		Near(Vector3.up, t.rotation * Vector3.up);
 		Near(new Vector3(3, 2, 4), t.position);
 		Near(Vector3.zero, Truck.rigidbody.velocity);
+		Near(Vector3.zero, Truck.rigidbody.angularVelocity);
 	}
 }

@@ -28,7 +28,10 @@ public class LevelEndTests : Play {
 		Tap(600, 400);
 		Run("touch 0 300 300 cargo2", "frames 1", "touch 0 400 400", "frames 1");
 		Near(new Vector3(4, 1, -2), Obj("cargo2").transform.position);
-		Run("lift 0", "load Level3", "frames 2");
+		Run("lift 0");
+		Assert.True(Obj("cargo2").rigidbody.useGravity);
+		Near(new Vector3(4, 1, -2), Obj("cargo2").transform.position);
+		Run("load Level3", "frames 2");
 		Assert.Equal(0, selectlevel.goodscount);
 		Tap(1200, 650);
 		Run("touch 0 300 300 cargo2", "frames 1", "touch 0 400 400", "frames 1");

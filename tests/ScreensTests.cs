@@ -48,8 +48,8 @@ public class ScreensTests : Play {
 	[Fact]
 	public void MoreGamesOpensItsPageAndACrashRefusesPause () {
 		Paused();
-		Tap(1030, 400);
-		Assert.True(Printed("[url] YOUR_MORE_GAMES_URL"));
+		Run("touch 0 1030 400", "frames 3", "lift 0", "frames 1");
+		Assert.Single(Engine.Log.FindAll(l => l == "[url] YOUR_MORE_GAMES_URL"));
 		Tap(1030, 610);
 		Run("collide truck obstacle 5");
 		Tap(1200, 650);
@@ -72,7 +72,7 @@ public class ScreensTests : Play {
 		Assert.True(Printed("[rate]"));
 		Assert.True(Printed("[ad] interstitial on levelcomplete (level 3)"));
 		Assert.Contains(Engine.Gui, g => g.EndsWith(" 45"));
-		Tap(70, 58);
+		Run("touch 0 70 58", "frames 3", "lift 0", "frames 1");
 		Assert.True(Printed("[play games] signed in"));
 		Assert.True(GSConfig.isSignG);
 		Assert.False(Printed("show leaderboard"));
