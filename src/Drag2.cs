@@ -52,7 +52,7 @@ public class Drag2 : MonoBehaviour {
 			
 			Transform[] renderers = gameObject.GetComponentsInChildren<Transform>();
 			foreach (Transform part in renderers){
-				part.transform.renderer.enabled = false;
+				part.renderer.enabled = false;
 			}	
 			truckblast = true;
 			

@@ -7,7 +7,7 @@ public class JBird : MonoBehaviour {
 	static System.Random rnd = new System.Random();
 	
 	void Start () {
-		audioSource = (AudioSource) GetComponent (typeof (AudioSource));
+		audioSource = GetComponent<AudioSource> ();
 	}
 	
 	/// <summary>

@@ -124,14 +124,14 @@ public class JControlledCar : JCar
 		
 		// Rescales the pause button from its authored size at a 1280 reference width to the
 		// current screen width.
-		buttoncalculations ( pausesymbol.gameObject.guiTexture.pixelInset.width, pausesymbol.gameObject.guiTexture.pixelInset.height, 1280f, 480f);
+		buttoncalculations ( pausesymbol.pixelInset.width, pausesymbol.pixelInset.height, 1280f, 480f);
 		pausesymbol.pixelInset = new Rect(0,0, Screen.width/ydashval, Screen.width/zval);
 		
 		
 		//pausescreen
 		pausebg=GameObject.Find("pausescreen").guiTexture;
 		
-		buttoncalculations (pausebg.gameObject.guiTexture.pixelInset.width, pausebg.gameObject.guiTexture.pixelInset.height, 1280f, 480f);
+		buttoncalculations (pausebg.pixelInset.width, pausebg.pixelInset.height, 1280f, 480f);
 		pausebg.pixelInset=new Rect(Screen.width/3.5f,Screen.width/6.25f, Screen.width/ydashval, Screen.width/zval);
 		pausebg.transform.position=_pauseposkk;
 		pausebg.gameObject.SetActive(false);
@@ -151,7 +151,7 @@ public class JControlledCar : JCar
 		// before.
 		if (currentlevel==1){
 			HelpPop=GameObject.Find("helpPop");
-			buttoncalculations (HelpPop.gameObject.guiTexture.pixelInset.width, HelpPop.gameObject.guiTexture.pixelInset.height, 1280f, 480f);
+			buttoncalculations (HelpPop.guiTexture.pixelInset.width, HelpPop.guiTexture.pixelInset.height, 1280f, 480f);
 			HelpPop.guiTexture.pixelInset=new Rect(0,0, Screen.width/ydashval, Screen.width/zval);
 			
 			
@@ -168,9 +168,9 @@ public class JControlledCar : JCar
 		light = GameObject.Find("Light");
 		// The light is on only for levels 1 to 10.
 		if (currentlevel < 11) {
-			light.gameObject.SetActive (true);
+			light.SetActive (true);
 		} else {
-			light.gameObject.SetActive (false);
+			light.SetActive (false);
 		}
 		
 		blast = GameObject.Find("Blast Prefab");
@@ -209,7 +209,7 @@ public class JControlledCar : JCar
 
 		driver = GameObject.Find ("Driverposition");
 		drivepos = driver.transform.position;
-		driverrotation=this.gameObject.transform.rotation;
+		driverrotation=transform.rotation;
 		
 		isaccelarate = multitouch.accelG;
 		isbrake = multitouch.deAccelG;
@@ -288,8 +288,8 @@ public class JControlledCar : JCar
 	{
 		if(Drag2.truckblast == true)
 		{
-			blastsound.gameObject.SetActive(true);
-			standbyobj.gameObject.SetActive(false);
+			blastsound.SetActive(true);
+			standbyobj.SetActive(false);
 			multitouch.controls.SetActive(false);
 			
 			Drag2.truckblast = false;

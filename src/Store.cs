@@ -47,26 +47,26 @@ public class Store : MonoBehaviour {
 		string[] skus = new string[] { "com.calvivia.speedcarparking3d.noads", "com.calvivia.speedcarparking3d.unlockallcars", "com.calvivia.speedcarparking3d.unlockallcarsandlevels" };
 		GoogleIAB.queryInventory(skus);	
 
-		background = (GameObject.Find("BG")).guiTexture;
+		background = GameObject.Find("BG").guiTexture;
 		background.pixelInset = new Rect(0,0,Screen.width,Screen.height);
 		
-		home = (GameObject.Find("home")).guiTexture;
-		guiControl.buttoncalculations(home.gameObject.guiTexture.pixelInset.width,home.gameObject.guiTexture.pixelInset.height,1280,480);
+		home = GameObject.Find("home").guiTexture;
+		guiControl.buttoncalculations(home.pixelInset.width,home.pixelInset.height,1280,480);
 		home.pixelInset = new Rect(0,0,Screen.width/guiControl.ydashval,Screen.width/guiControl.zval);
 			
-		lvlcomtext = (GameObject.Find("lvltext")).guiTexture;
+		lvlcomtext = GameObject.Find("lvltext").guiTexture;
 		lvlcomtext.pixelInset = new Rect(0,0,Screen.width/6,Screen.width/15);	
 
-		lockTex1 = (GameObject.Find("lock1")).guiTexture;
-		guiControl.buttoncalculations(lockTex1.gameObject.guiTexture.pixelInset.width,lockTex1.gameObject.guiTexture.pixelInset.height,1280,480);
+		lockTex1 = GameObject.Find("lock1").guiTexture;
+		guiControl.buttoncalculations(lockTex1.pixelInset.width,lockTex1.pixelInset.height,1280,480);
 		lockTex1.pixelInset = new Rect(0,0,Screen.width/guiControl.ydashval,Screen.width/guiControl.zval);
 
-		lockTex2 = (GameObject.Find("lock2")).guiTexture;
-		guiControl.buttoncalculations(lockTex2.gameObject.guiTexture.pixelInset.width,lockTex2.gameObject.guiTexture.pixelInset.height,1280,480);
+		lockTex2 = GameObject.Find("lock2").guiTexture;
+		guiControl.buttoncalculations(lockTex2.pixelInset.width,lockTex2.pixelInset.height,1280,480);
 		lockTex2.pixelInset = new Rect(0,0,Screen.width/guiControl.ydashval,Screen.width/guiControl.zval);
 
-		lockTex3 = (GameObject.Find("lock3")).guiTexture;
-		guiControl.buttoncalculations(lockTex3.gameObject.guiTexture.pixelInset.width,lockTex3.gameObject.guiTexture.pixelInset.height,1280,480);
+		lockTex3 = GameObject.Find("lock3").guiTexture;
+		guiControl.buttoncalculations(lockTex3.pixelInset.width,lockTex3.pixelInset.height,1280,480);
 		lockTex3.pixelInset = new Rect(0,0,Screen.width/guiControl.ydashval,Screen.width/guiControl.zval);
 		
 		iTween.FadeTo(background.gameObject,iTween.Hash("alpha",1,"time",.5,"delay",0,"easetype","easeincubic"));

@@ -131,57 +131,57 @@ public class gameWin : MonoBehaviour
 		background = GameObject.Find("BG").guiTexture;
 		// The stored inset is read here as the design size before it is overwritten with the
 		// scaled size. Running this twice would scale an already scaled size.
-		buttoncalculations(background.gameObject.guiTexture.pixelInset.width,background.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		buttoncalculations(background.pixelInset.width,background.pixelInset.height, 1280, 480);
 		// The background fills the whole screen instead of using the scaled size.
 		background.pixelInset = new Rect(0,0,Screen.width,Screen.height);
 		
 		next = GameObject.Find("nextlevel").guiTexture;
-		buttoncalculations(next.gameObject.guiTexture.pixelInset.width,next.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		buttoncalculations(next.pixelInset.width,next.pixelInset.height, 1280, 480);
 		// Every scaled element reuses the same shared fields. So each buttoncalculations call must
 		// come directly before the pixelInset line that uses it.
 		next.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);	
 		
 		home = GameObject.Find("home").guiTexture;
-		buttoncalculations(home.gameObject.guiTexture.pixelInset.width,home.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		buttoncalculations(home.pixelInset.width,home.pixelInset.height, 1280, 480);
 		home.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);	
 		
 		mgames = GameObject.Find("mgames").guiTexture;
-		buttoncalculations(mgames.gameObject.guiTexture.pixelInset.width,mgames.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		buttoncalculations(mgames.pixelInset.width,mgames.pixelInset.height, 1280, 480);
 		mgames.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);
 		
 		retry = GameObject.Find("retry").guiTexture;
 
-		buttoncalculations(retry.gameObject.guiTexture.pixelInset.width,retry.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		buttoncalculations(retry.pixelInset.width,retry.pixelInset.height, 1280, 480);
 		retry.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);	
 		
 		
 		fb = GameObject.Find("fb").guiTexture;
-		buttoncalculations(fb.gameObject.guiTexture.pixelInset.width,fb.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		buttoncalculations(fb.pixelInset.width,fb.pixelInset.height, 1280, 480);
 		fb.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);
 		
 		lvltext = GameObject.Find("lvltext").guiTexture;
-		buttoncalculations(lvltext.gameObject.guiTexture.pixelInset.width,lvltext.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		buttoncalculations(lvltext.pixelInset.width,lvltext.pixelInset.height, 1280, 480);
 		lvltext.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);
 		
 		
 		lboard = GameObject.Find("lBorad").guiTexture;
-		buttoncalculations(lboard.gameObject.guiTexture.pixelInset.width,lboard.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		buttoncalculations(lboard.pixelInset.width,lboard.pixelInset.height, 1280, 480);
 		lboard.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);
 		
 		achiev = GameObject.Find("Achievements").guiTexture;
-		buttoncalculations(achiev.gameObject.guiTexture.pixelInset.width,achiev.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		buttoncalculations(achiev.pixelInset.width,achiev.pixelInset.height, 1280, 480);
 		achiev.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);
 		
 		star1 = GameObject.Find("1star").guiTexture;
-		buttoncalculations(star1.gameObject.guiTexture.pixelInset.width,star1.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		buttoncalculations(star1.pixelInset.width,star1.pixelInset.height, 1280, 480);
 		star1.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);
 		
 		star2 = GameObject.Find("2star").guiTexture;
-		buttoncalculations(star2.gameObject.guiTexture.pixelInset.width,star2.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		buttoncalculations(star2.pixelInset.width,star2.pixelInset.height, 1280, 480);
 		star2.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);
 		
 		star3 = GameObject.Find("3star").guiTexture;
-		buttoncalculations(star3.gameObject.guiTexture.pixelInset.width,star3.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		buttoncalculations(star3.pixelInset.width,star3.pixelInset.height, 1280, 480);
 		star3.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);
 		
 		iTween.MoveTo(home.gameObject, iTween.Hash( "z",_homepos.z, "x",_homepos.x, "y",_homepos.y, "time", 0.5,"delay",1,
@@ -379,8 +379,8 @@ public class gameWin : MonoBehaviour
 			// The labels appear only after delayforscoredisplay has waited 2 seconds.
 			if(dispscore)
 			{
-				GUI.Label(new Rect(Screen.width/2, Screen.height/2.35f, 200, 100), ""+targetTime, textStyle);
-				GUI.Label(new Rect(Screen.width/2, Screen.height/2.85f, 200, 100), ""+_totalSecs.ToString(), textStyle);
+				GUI.Label(new Rect(Screen.width/2, Screen.height/2.35f, 200, 100), targetTime, textStyle);
+				GUI.Label(new Rect(Screen.width/2, Screen.height/2.85f, 200, 100), _totalSecs.ToString(), textStyle);
 			}
 	}
 	/// <summary>

@@ -54,7 +54,6 @@ public class newsmoothfollow : MonoBehaviour {
 	private GameObject Timeup;
 	private bool timeupbool;
 	private bool tweening;
-	private newsmoothfollow script;
 	public static float startTime;
 	public static float restSeconds;
 	public static int roundedRestSeconds;
@@ -84,7 +83,7 @@ public class newsmoothfollow : MonoBehaviour {
 		policecam = GameObject.Find ("policecam");
 		
 		Police = GameObject.Find("Police");
-		Police.gameObject.SetActive (false);
+		Police.SetActive (false);
 		
 		timepatch = GameObject.Find ("timerpatch").guiTexture;
 		timerglow = GameObject.Find ("timerglow").guiTexture;
@@ -94,13 +93,13 @@ public class newsmoothfollow : MonoBehaviour {
 		
 		// buttoncalculations leaves its results in guiControl.ydashval and guiControl.zval, so
 		// each pixelInset must be set right after its own call and before the next one.
-		guiControl.buttoncalculations (crashimage.gameObject.guiTexture.pixelInset.width, crashimage.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		guiControl.buttoncalculations (crashimage.pixelInset.width, crashimage.pixelInset.height, 1280, 480);
 		crashimage.pixelInset = new Rect (0, 0, Screen.width / guiControl.ydashval, Screen.width / guiControl.zval);
 		
-		guiControl.buttoncalculations (timerglow.gameObject.guiTexture.pixelInset.width, timerglow.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		guiControl.buttoncalculations (timerglow.pixelInset.width, timerglow.pixelInset.height, 1280, 480);
 		timerglow.pixelInset = new Rect (0, 0, Screen.width / guiControl.ydashval, Screen.width / guiControl.zval);
 		
-		guiControl.buttoncalculations (timepatch.gameObject.guiTexture.pixelInset.width, timepatch.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		guiControl.buttoncalculations (timepatch.pixelInset.width, timepatch.pixelInset.height, 1280, 480);
 		timepatch.pixelInset = new Rect (0, 0, Screen.width / guiControl.ydashval, Screen.width / guiControl.zval);
 		
 		initTime = selectlevel.kkmaxtime;
@@ -145,12 +144,12 @@ public class newsmoothfollow : MonoBehaviour {
 		smooth1 = 6f;
 		
 		if (JControlledCar.currentlevel == 1) {
-			JControlledCar.HelpPop.gameObject.SetActive (true);	
+			JControlledCar.HelpPop.SetActive (true);	
 			
 			// This null check comes after HelpPop has already been used on the line above, so a
 			// missing HelpPop fails before it is reached.
 			if (JControlledCar.HelpPop) {
-				iTween.FadeTo (JControlledCar.HelpPop.gameObject, iTween.Hash ("alpha", 0.5, "time", 0, "delay", 0.2, "easetype", "easeincubic"));
+				iTween.FadeTo (JControlledCar.HelpPop, iTween.Hash ("alpha", 0.5, "time", 0, "delay", 0.2, "easetype", "easeincubic"));
 				StartCoroutine (waitToRemoveHelp ());	
 			}
 		}
@@ -159,14 +158,14 @@ public class newsmoothfollow : MonoBehaviour {
 	
 	IEnumerator waitToRemoveHelp() {
 		 yield return new WaitForSeconds(3);	
-		iTween.FadeTo (JControlledCar.HelpPop.gameObject, iTween.Hash ("alpha", 0, "time", 1, "delay", 0.2, "easetype", "easeincubic"));
+		iTween.FadeTo (JControlledCar.HelpPop, iTween.Hash ("alpha", 0, "time", 1, "delay", 0.2, "easetype", "easeincubic"));
 	}
 	
 	void showpolice() {
 		crashimage.gameObject.SetActive (false);
 		
 		policeman = true;
-		Police.gameObject.SetActive (true);
+		Police.SetActive (true);
 	}
 	
 	/// <summary>
@@ -363,7 +362,7 @@ public class newsmoothfollow : MonoBehaviour {
 			transform.position = policecam.transform.position;
 			transform.LookAt(Police.transform);
 			GetComponent<wpobstacle>().enabled = true;
-			GetComponent<newsmoothfollow>().enabled = false;
+			enabled = false;
 			print ("fasde out and pplice visible");
 			StartCoroutine (showcrash (3.7f));
 		}
@@ -387,8 +386,7 @@ public class newsmoothfollow : MonoBehaviour {
 		// On a truck blast this script disables itself and runs at half speed for 2 s.
 		// WaitForSeconds uses scaled time, so that is about 4 real seconds.
 		if(Drag2.truckblast){
-					script = GetComponent<newsmoothfollow>();
-					script.enabled = false;
+					enabled = false;
 					StartCoroutine(waitforslow(2));
 		}
 				
@@ -461,8 +459,7 @@ public class newsmoothfollow : MonoBehaviour {
 	string timeconverting(int tottim) {
 		int seconds = System.Math.Abs(tottim%60);
 		int minits = System.Math.Abs(tottim/60);
-        string countDown = string.Format ("{0:00}:{1:00}", minits,seconds);
-		return countDown;
+        return string.Format ("{0:00}:{1:00}", minits,seconds);
 	}
 	
 	public static void ResetTimer (){

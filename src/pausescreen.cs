@@ -73,19 +73,19 @@ public class pausescreen : MonoBehaviour {
 		levelName = Application.loadedLevelName;
 		
 		resetBtn = GameObject.Find ("retry").guiTexture;
-		buttoncalculations(resetBtn.gameObject.guiTexture.pixelInset.width, resetBtn.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		buttoncalculations(resetBtn.pixelInset.width, resetBtn.pixelInset.height, 1280, 480);
 		resetBtn.pixelInset = new Rect(Screen.width / 1.32f, Screen.width / 2.7f, Screen.width / ydashval, Screen.width / zval);
 		
 		mGamesBtn = GameObject.Find ("mgames").guiTexture;
-		buttoncalculations(mGamesBtn.gameObject.guiTexture.pixelInset.width, mGamesBtn.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		buttoncalculations(mGamesBtn.pixelInset.width, mGamesBtn.pixelInset.height, 1280, 480);
 		mGamesBtn.pixelInset = new Rect(Screen.width / 1.32f, Screen.width / 3.5f, Screen.width / ydashval, Screen.width / zval);
 		
 		homeBtn = GameObject.Find ("home").guiTexture;
-		buttoncalculations(homeBtn.gameObject.guiTexture.pixelInset.width, homeBtn.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		buttoncalculations(homeBtn.pixelInset.width, homeBtn.pixelInset.height, 1280, 480);
 		homeBtn.pixelInset = new Rect(Screen.width / 1.32f, Screen.height / 3f, Screen.width / ydashval, Screen.width / zval);
 		
 		closeBtn = GameObject.Find ("close").guiTexture;
-		buttoncalculations(closeBtn.gameObject.guiTexture.pixelInset.width, closeBtn.gameObject.guiTexture.pixelInset.height, 1280, 480);
+		buttoncalculations(closeBtn.pixelInset.width, closeBtn.pixelInset.height, 1280, 480);
 		closeBtn.pixelInset = new Rect(Screen.width / 1.32f, Screen.width / 2.21f, Screen.width / ydashval, Screen.width / zval);
 	}
 	
