@@ -50,8 +50,8 @@ public class Drag2 : MonoBehaviour {
 			blastEffect.gameObject.SetActive(true);
 			blastEffect.position = this.transform.position;
 			
-			Transform[] renderers = gameObject.GetComponentsInChildren<Transform>();
-			foreach (Transform part in renderers){
+			Transform[] parts = gameObject.GetComponentsInChildren<Transform>();
+			foreach (Transform part in parts){
 				part.renderer.enabled = false;
 			}	
 			truckblast = true;
@@ -171,12 +171,12 @@ public class Drag2 : MonoBehaviour {
 			// grab.
 			offset1=tempPos;
 			
-			foreach (Touch Touch in Input.touches)
+			foreach (Touch touch in Input.touches)
 				
 			{
 				
 				// Any touch ending stops the drag, not just the one that grabbed the cargo.
-				if(Touch.phase == TouchPhase.Ended)
+				if(touch.phase == TouchPhase.Ended)
 					
 				{
 					dragStops = true;

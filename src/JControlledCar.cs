@@ -53,7 +53,7 @@ public class JControlledCar : JCar
 	GameObject standbyobj;
 	GUITexture footer;
 	GameObject DirectionText,DirectionText1;
-	GameObject crsashsd;
+	GameObject breaksound;
 	private float RandVals;
 	private bool canStopForce;
 	public static bool landmite;
@@ -104,7 +104,7 @@ public class JControlledCar : JCar
 		camview = 1;
 		
 		
-		crsashsd=GameObject.Find ("breaksound");
+		breaksound=GameObject.Find ("breaksound");
 		DirectionText = GameObject.Find ("DirectionText");
 		DirectionText.SetActive (false);
 		DirectionText1 = GameObject.Find ("DirectionText1");
@@ -261,7 +261,7 @@ public class JControlledCar : JCar
 
 			if(Input.GetMouseButton(0))
 			{
-			MovementControl(Input.mousePosition);
+			ButtonControl(Input.mousePosition);
 			}
 			
 			// Until the start button is pressed, the body is held kinematic every frame so the
@@ -321,7 +321,7 @@ public class JControlledCar : JCar
 			if (col.gameObject.tag == "obstacle") {
 				
 				carhit=true;
-				crsashsd.GetComponent<crashsound>().crash();
+				breaksound.GetComponent<crashsound>().crash();
 
 				print ("crashsound");
 				
@@ -371,7 +371,7 @@ public class JControlledCar : JCar
 	/// Hides both hint texts. An earlier coroutine can hide a hint shown later before its own 5
 	/// seconds pass.
 	/// </summary>
-	IEnumerator diplaydirection(float sec) 
+	IEnumerator displaydirection(float sec) 
 	{
 		yield return new WaitForSeconds (sec); 
 		DirectionText.SetActive (false);
@@ -384,19 +384,19 @@ public class JControlledCar : JCar
 			
 			
 			DirectionText.SetActive (true);
-			StartCoroutine (diplaydirection (5));
+			StartCoroutine (displaydirection (5));
 		}
 		if (cold.gameObject.name == "HelpDir2" && !carhit) {
 			
 			
 			DirectionText1.SetActive (true);
-			StartCoroutine (diplaydirection (5));
+			StartCoroutine (displaydirection (5));
 		}
 		if (cold.gameObject.name == "HelpDir3"&& !carhit) {
 			
 			
 			DirectionText1.SetActive (true);
-			StartCoroutine (diplaydirection (5));
+			StartCoroutine (displaydirection (5));
 		}
 		
 		
@@ -432,7 +432,7 @@ public class JControlledCar : JCar
 	/// Pausing is allowed only while the pause icon is visible and the run hasn't crashed or
 	/// finished. It stops time and mutes all audio.
 	/// </summary>
-	void MovementControl(Vector2 position) {
+	void ButtonControl(Vector2 position) {
 		//pause game when pause symbol active in the screen
 		
 		if(pausesymbol.GetScreenRect().Contains(position)&& pausesymbol.gameObject.activeInHierarchy && !carhit&& !levelcompletes){

@@ -87,7 +87,7 @@ public class Store : MonoBehaviour {
 		{
 			if(!WebViewTest.ismoreGamesShowing)
 			{
-				MovementControl(Input.mousePosition);
+				ButtonControl(Input.mousePosition);
 			}
 		}									
 	
@@ -101,7 +101,7 @@ public class Store : MonoBehaviour {
 		GoogleIABManager.purchaseFailedEvent -= purchaseFailedEvent;
 	}
 	
-	void MovementControl(Vector2 position)
+	void ButtonControl(Vector2 position)
 	{
 		if(home.GetScreenRect().Contains(position))
 		{

@@ -316,7 +316,7 @@ public class gameWin : MonoBehaviour
 		
 		if (Input.GetMouseButtonDown(0) && !WebViewTest.ismoreGamesShowing)
         {
-             MovementControl(Input.mousePosition);  
+             ButtonControl(Input.mousePosition);  
         }
         
 		float timer = 2;
@@ -395,7 +395,7 @@ public class gameWin : MonoBehaviour
     /// Every button whose screen rect contains the point acts on it. Overlapping rects would
     /// trigger more than one action.
     /// </summary>
-    void MovementControl(Vector2 position){
+    void ButtonControl(Vector2 position){
 		if(home.GetScreenRect().Contains(position))
 		{
 		   Application.LoadLevel("menu");

@@ -456,10 +456,10 @@ public class newsmoothfollow : MonoBehaviour {
 	/// <summary>
 	/// Formats as mm:ss using absolute values. For example, 125 gives "02:05" and -5 gives "00:05".
 	/// </summary>
-	string timeconverting(int tottim) {
-		int seconds = System.Math.Abs(tottim%60);
-		int minits = System.Math.Abs(tottim/60);
-        return string.Format ("{0:00}:{1:00}", minits,seconds);
+	string timeconverting(int totalSeconds) {
+		int seconds = System.Math.Abs(totalSeconds%60);
+		int minutes = System.Math.Abs(totalSeconds/60);
+        return string.Format ("{0:00}:{1:00}", minutes,seconds);
 	}
 	
 	public static void ResetTimer (){
@@ -477,19 +477,19 @@ public class newsmoothfollow : MonoBehaviour {
        
         if (!Drag2.truckblast) {
         	 // Damp the setting of the y-angle and height for some smoothness on the camera.
-        float angle1 = Player1.eulerAngles.y - angle; //180  je only the truck is visible for ground level, decreasing this value will allow sky visibility
+        float wantedAngle = Player1.eulerAngles.y - angle; //180  je only the truck is visible for ground level, decreasing this value will allow sky visibility
 		
 	
-        float height2 = Player1.position.y + height;
+        float wantedHeight = Player1.position.y + height;
 
         float currentAngle = transform.eulerAngles.y;
         float currentHeight = transform.position.y;
 
         // Dampen the rotation around the y-axis
-        currentAngle = Mathf.LerpAngle (currentAngle, angle1, rotationDamping * Time.deltaTime);
+        currentAngle = Mathf.LerpAngle (currentAngle, wantedAngle, rotationDamping * Time.deltaTime);
 
         // Dampen the height
-        currentHeight = Mathf.Lerp (currentHeight, height2, heightDamping * Time.deltaTime);
+        currentHeight = Mathf.Lerp (currentHeight, wantedHeight, heightDamping * Time.deltaTime);
 
         // Convert the angle into a rotation
         Quaternion currentRotation = Quaternion.Euler (0, currentAngle, 0);

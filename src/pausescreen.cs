@@ -94,12 +94,12 @@ public class pausescreen : MonoBehaviour {
 		// GetMouseButtonDown is true only on the frame the press begins, so a held touch triggers the
 		// hit button once.
 		if(Input.GetMouseButtonDown(0) && !WebViewTest.ismoreGamesShowing) {
-			MovementControl(Input.mousePosition);
+			ButtonControl(Input.mousePosition);
 			
 		}
 	}
 	
-	void MovementControl(Vector2 position){
+	void ButtonControl(Vector2 position){
 		
 		if(resetBtn.GetScreenRect().Contains(position)){
 			// The time scale and volume are restored on the same frame as the reload, because a
